@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Start is empty, so this component does nothing at runtime.
+/// </summary>
+public class StartPlayAd : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+    }
+}
