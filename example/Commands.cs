@@ -34,8 +34,8 @@ public static class Commands {
 				Show(t, "");
 			return true;
 		}
-		if (words[0] == "wait" && words.Length == 2) {
-			for (int frames = (int)Math.Round(float.Parse(words[1]) / FrameTime); frames > 1; frames--)
+		if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], out var seconds)) {
+			for (int frames = (int)Math.Round(seconds / FrameTime); frames > 1; frames--)
 				Engine.Frame(FrameTime);
 			return true;
 		}
@@ -63,9 +63,10 @@ public static class Commands {
 			Contact(other, target, trigger);
 			return true;
 		case "drag":
-			if (words.Length != 4 || target.GetComponent<IDragHandler>() == null)
+			if (words.Length != 4 || !float.TryParse(words[2], out var x) || !float.TryParse(words[3], out var y)
+				|| target.GetComponent<IDragHandler>() == null)
 				return false;
-			Drag(target, new Vector3(float.Parse(words[2]), float.Parse(words[3])));
+			Drag(target, new Vector3(x, y));
 			return true;
 		}
 		return false;
