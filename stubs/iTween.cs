@@ -6,7 +6,7 @@ using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none }
 
 	Vector3 from, to;
 	float duration, elapsed;
