@@ -56,11 +56,13 @@ public static class Commands {
 			return true;
 		case "touch":
 			var other = GameObject.Find(words.Length > 2 ? words[2] : "Player");
-			if (!other || target.GetComponent<Collider2D>() == null || other.GetComponent<Collider2D>() == null)
+			var mine = target.GetComponent<Collider2D>();
+			var theirs = other ? other.GetComponent<Collider2D>() : null;
+			if (mine == null || theirs == null)
 				return false;
-			bool trigger = target.GetComponent<Collider2D>().isTrigger || other.GetComponent<Collider2D>().isTrigger;
-			Contact(target, other, trigger);
-			Contact(other, target, trigger);
+			bool trigger = mine.isTrigger || theirs.isTrigger;
+			Contact(target, other, theirs, trigger);
+			Contact(other, target, mine, trigger);
 			return true;
 		case "drag":
 			if (words.Length != 4 || !float.TryParse(words[2], out var x) || !float.TryParse(words[3], out var y)
@@ -72,9 +74,9 @@ public static class Commands {
 		return false;
 	}
 
-	static void Contact(GameObject to, GameObject from, bool trigger) {
+	static void Contact(GameObject to, GameObject from, Collider2D collider, bool trigger) {
 		if (trigger)
-			to.SendMessage("OnTriggerEnter2D", from.GetComponent<Collider2D>());
+			to.SendMessage("OnTriggerEnter2D", collider);
 		else
 			to.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = from });
 	}
