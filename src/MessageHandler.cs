@@ -27,6 +27,7 @@ public class MessageHandler : MonoBehaviour {
 
 		messageText.text = text;
 
+		StopAllCoroutines ();
 		StartCoroutine (MessageCoroutine(text, duration, c));
 	}
 

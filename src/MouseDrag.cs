@@ -15,6 +15,7 @@ public class MouseDrag : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDragH
 	{
 		StartCoroutine("PosUpdate");
 		_isDrag = true;
+		pos = Vector3.zero;
 		// _isMouseDown flips one frame later, so the first sample only seeds office and never
 		// yields a jump from a stale position.
 		StartCoroutine(OpenIsMouseDown());

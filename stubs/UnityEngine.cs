@@ -177,6 +177,8 @@ namespace UnityEngine {
 
 		public void StopCoroutine(string methodName) => Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
 
+		public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 	}
 

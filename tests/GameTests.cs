@@ -36,6 +36,10 @@ public class GameTests {
 		float alpha = message.color.a;
 		Play("click Level2");
 		Assert.True(message.color.a > alpha);
+		// Another message while that one shows: its older fade must not hide the new one.
+		Play("wait 0.5", "click Level3", "wait 1.6");
+		Assert.Equal("收集 5 星级", message.text);
+		Assert.True(message.color.a >= 1);
 		Play("click Level1");
 		Assert.Null(Find("MainMenu"));
 		Assert.Equal("1", TextOf("LevelText"));
