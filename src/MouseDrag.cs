@@ -8,16 +8,16 @@ using System.Collections;
 public class MouseDrag : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDragHandler{
 	bool _isDrag;
 	bool _isMouseDown;
-	Vector3 pos;
-	Vector3 office;
+	Vector3 offset;
+	Vector3 lastMousePosition;
 
 	public void OnBeginDrag(PointerEventData eventData)
 	{
 		StartCoroutine("PosUpdate");
 		_isDrag = true;
-		pos = Vector3.zero;
-		// _isMouseDown flips one frame later, so the first sample only seeds office and never
-		// yields a jump from a stale position.
+		offset = Vector3.zero;
+		// _isMouseDown flips one frame later, so the first sample only seeds lastMousePosition
+		// and never yields a jump from a stale position.
 		StartCoroutine(OpenIsMouseDown());
 	}
 
@@ -30,9 +30,9 @@ public class MouseDrag : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDragH
 				if (_isMouseDown)
 				{
 					// Offset is old minus new, which is why OnDrag subtracts it.
-					pos = office - Input.mousePosition;
+					offset = lastMousePosition - Input.mousePosition;
 				}
-				office = Input.mousePosition;
+				lastMousePosition = Input.mousePosition;
 			}
 			
 			yield return null;
@@ -49,7 +49,7 @@ public class MouseDrag : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDragH
 
 	public void OnDrag(PointerEventData eventData)
 	{
-		transform.position -= pos;
+		transform.position -= offset;
 	}
 
 	public void OnEndDrag(PointerEventData eventData)
