@@ -28,7 +28,7 @@ public class ClickEffect : MonoBehaviour {
 			
 			if(destroyEffect!=null){
 				// Effect is spawned separately, so it outlives the destroyed object.
-				GameObject obj = Instantiate(destroyEffect)as GameObject;
+				GameObject obj = Instantiate(destroyEffect);
 				obj.transform.position = transform.position;
 			}
 

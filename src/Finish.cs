@@ -6,7 +6,7 @@ public class Finish : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Resources path must exist, or Instantiate receives null.
-		GameObject obj = Instantiate(Resources.Load<GameObject>("Particles/FinishStars"))as GameObject;
+		GameObject obj = Instantiate(Resources.Load<GameObject>("Particles/FinishStars"));
 		obj.transform.SetParent (this.transform);
 		obj.transform.localPosition = Vector3.zero;
 	}
@@ -23,7 +23,7 @@ public class Finish : MonoBehaviour {
 			// Empty array skips the firework; otherwise one prefab is chosen at random, since the
 			// int upper bound is exclusive.
 			if (particles.Length > 0) {
-				GameObject firework = Instantiate (particles [UnityEngine.Random.Range (0, particles.Length)])as GameObject;
+				GameObject firework = Instantiate (particles [UnityEngine.Random.Range (0, particles.Length)]);
 				firework.transform.localScale = Vector3.one * 1.5f;
 				firework.transform.position = this.transform.position + Vector3.up*1.5f;
 			}

@@ -112,7 +112,7 @@ public class GameUi : MonoBehaviour {
 
 		// Level numbers start at 1, so index level picks the next prefab; past the last one this
 		// index is out of range.
-		GameObject ob = Instantiate (LevelSelection._instance.levels [currentLevelObj.GetComponent<LevelPrefab>().level]) as GameObject;
+		GameObject ob = Instantiate (LevelSelection._instance.levels [currentLevelObj.GetComponent<LevelPrefab>().level]);
 		ob.transform.localScale = Vector3.one;
 		ob.transform.localPosition = Vector3.zero;
 
@@ -130,7 +130,7 @@ public class GameUi : MonoBehaviour {
 
 		Destroy (currentLevelObj);
 		// Index level - 1 restarts the same prefab.
-		GameObject ob = Instantiate (LevelSelection._instance.levels [currentLevelObj.GetComponent<LevelPrefab>().level - 1]) as GameObject;
+		GameObject ob = Instantiate (LevelSelection._instance.levels [currentLevelObj.GetComponent<LevelPrefab>().level - 1]);
 		ob.transform.localScale = Vector3.one;
 		ob.transform.localPosition = Vector3.zero;
 

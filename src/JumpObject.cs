@@ -17,8 +17,8 @@ public class JumpObject : MonoBehaviour {
 			// Each hit starts a fresh squash; overlapping hits capture the squashed state as their
 			// base.
 			StartCoroutine (JumpAnim());
-			if (particleEffect != null&&particleEffect!=null) {
-				GameObject particle = Instantiate (particleEffect)as GameObject;
+			if (particleEffect != null) {
+				GameObject particle = Instantiate (particleEffect);
 				particle.transform.position = this.transform.position + Vector3.up * 1.5f;
 			}
 		}

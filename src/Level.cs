@@ -44,7 +44,7 @@ public class Level : MonoBehaviour {
 		Menu._instance.gameUI.SetActive (true);
 
 		// Level numbers start at 1 and prefab indexes at 0.
-		GameObject ob = Instantiate (LevelSelection._instance.levels [level - 1]) as GameObject;
+		GameObject ob = Instantiate (LevelSelection._instance.levels [level - 1]);
 		// Set before this prefab's Start reads it next frame.
 		ob.GetComponent<LevelPrefab> ().level = level;
 		ob.transform.localScale = Vector3.one;

@@ -21,7 +21,7 @@ public class Star : MonoBehaviour {
 	{
 		if (collision.tag == "Player") {
 			if (particle != null) {
-				GameObject parObj = Instantiate (particle) as GameObject;
+				GameObject parObj = Instantiate (particle);
 				parObj.transform.position = this.transform.position;
 			}
 			GameUi._instance.StarCollected ();
